@@ -1,0 +1,306 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using System.IO;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+/// <summary>
+/// A draggable, closable cross-promotion icon that moves to the next slot every 15 seconds.
+/// </summary>
+public class MoreGamesForMenu : MonoBehaviour
+{
+	float timer;
+	float changeIconTimer = 15f;
+	
+	private Image render;
+
+	private bool same;
+
+	private string mainServerUrl = "https://promo.example/moregames.plist";
+
+	private string myRatingUrl = "https://play.google.com/store/apps/details?id=com.example.game";
+	WWW www;
+	
+	private Dictionary<string, string> ratingDictionary = new Dictionary<string, string>();
+	// Use this for initialization
+	
+	static int currentIcon = 0;
+
+	void Awake()
+	{
+		// Hidden when the stored list disabled custom popups or ads were removed.
+		if (PlayerPrefs.GetString("CanshowCustomPopup")=="NO" || PlayerPrefs.GetInt("RemoveAds")!=0) {
+			this.gameObject.SetActive(false);
+		}
+			
+	}
+
+	void OnEnable()
+	{
+		// The list is fetched again and the icon advances each time the object is enabled. The
+		// first ChangeIcon uses URLs stored earlier, and render must be set before the download
+		// completes.
+		StartCoroutine(GetUrl(mainServerUrl));
+		render = GetComponent<Image>();
+		ChangeIcon();
+	}
+
+	// Update is called once per frame
+	void Update ()
+	{	
+		timer += Time.deltaTime;
+		// The timer resets to zero at 15 s, dropping any overshoot.
+		if (timer >= changeIconTimer) {
+			timer = 0.0f;
+			ChangeIcon();
+		}
+	}
+
+	// Func: On drag, icon position sets according to the touch
+	public void Drag()
+	{
+		this.transform.position = Utility.touchPosition();
+	}
+
+	// Func: Turns off the icon
+	public void Cross()
+	{
+		this.gameObject.SetActive(false);
+	}
+
+	// Func: Timer ends, function called that ChangeIcon
+	void ChangeIcon()
+	{
+
+		same = false;
+
+		// currentIcon is static, shared by all instances and kept across scenes. It cycles 1 to 6
+		// and then back to 1, starting at slot 1 from 0. Slot 7 is only used as the fallback.
+		if(currentIcon<6)
+		{
+			currentIcon++;
+		}
+		else
+		{
+			currentIcon = 1;
+		}
+
+		// A slot that links back to this game itself is replaced by slot 7's image and link.
+		if(PlayerPrefs.GetString("Game"+currentIcon+"Url") == myRatingUrl )
+		{
+			same = true;
+		}
+
+		if(!same)
+		{
+			StartCoroutine(downloadImg(PlayerPrefs.GetString("Image"+currentIcon+"Url")));
+		}
+		else
+		{
+			StartCoroutine(downloadImg(PlayerPrefs.GetString("Image7Url")));
+		}
+		
+
+	}
+
+	// Func: Call to server
+	// Stores the data to app
+	private IEnumerator GetUrl(string url)
+	{
+		www = new WWW(url);
+		yield return www;
+		
+		// On a network error, the stored keys keep their previous values.
+		if (string.IsNullOrEmpty(www.error))
+
+		
+		{
+			ratingDictionary = manipulateXMLString(www.text);
+			
+			// A key missing from the plist throws here, and the keys after it are not stored.
+			PlayerPrefs.SetString("Game1Url",ratingDictionary["Game1Url"].ToString());
+			PlayerPrefs.SetString("Game2Url",ratingDictionary["Game2Url"].ToString());
+			PlayerPrefs.SetString("Game3Url",ratingDictionary["Game3Url"].ToString());
+			PlayerPrefs.SetString("Game4Url",ratingDictionary["Game4Url"].ToString());
+			PlayerPrefs.SetString("Game5Url",ratingDictionary["Game5Url"].ToString());
+			PlayerPrefs.SetString("Game6Url",ratingDictionary["Game6Url"].ToString());
+			PlayerPrefs.SetString("Game7Url",ratingDictionary["Game7Url"].ToString());
+			// This class also stores "CanshowCustomPopup", which both Awake checks read on later
+			// loads.
+			PlayerPrefs.SetString("CanshowCustomPopup",ratingDictionary["CanshowCustomPopup"].ToString());
+			PlayerPrefs.SetString("Image1Url",ratingDictionary["Image1Url"].ToString());
+			PlayerPrefs.SetString("Image2Url",ratingDictionary["Image2Url"].ToString());
+			PlayerPrefs.SetString("Image3Url",ratingDictionary["Image3Url"].ToString());
+			PlayerPrefs.SetString("Image4Url",ratingDictionary["Image4Url"].ToString());
+			PlayerPrefs.SetString("Image5Url",ratingDictionary["Image5Url"].ToString());
+			PlayerPrefs.SetString("Image6Url",ratingDictionary["Image6Url"].ToString());
+			PlayerPrefs.SetString("Image7Url",ratingDictionary["Image7Url"].ToString());
+			
+		}
+		
+	}
+
+	// Manipulates the received xml string and returns a dictionary
+	private Dictionary<string,string> manipulateXMLString(string xmlFile)
+	{
+		
+		List<string>keyName = new List<string>();
+		
+		List<string>keyVal = new List<string>();
+		
+		Dictionary<string, string> arrayDictionary = new Dictionary<string, string>();
+		
+		string keyData = string.Empty;
+		
+		string stringData = string.Empty;
+		
+		string[] stringKeyStore = xmlFile.Split(new string[]{"<key>","<string>","<integer>"}, StringSplitOptions.None);
+		
+		foreach (string Data in stringKeyStore)
+			
+		{
+			
+			if( Data.Contains("</key>"))
+			
+			{
+				
+				keyData = Data.Replace("</key>", string.Empty);
+				
+				keyData = keyData.Trim();
+				
+				keyName.Add(keyData);
+				
+			}
+			
+			if (Data.Contains("</string>"))
+			
+			{
+				
+				// The last value before </dict> is cut at its first "</". An empty value there
+				// (index 0) is not added.
+				if(Data.Contains("</dict>"))
+				
+				{
+					
+					int index = Data.IndexOf("</");
+					
+					string tempData = Data;
+					
+					if(index >0)
+					
+					{
+						
+						tempData = tempData.Substring(0,index);
+						
+						tempData = tempData.Trim();
+						
+						keyVal.Add(tempData);
+						
+					}
+					
+				}
+				
+				else
+				
+				{
+					
+					stringData = Data.Replace("</string>", string.Empty);
+					
+					stringData = stringData.Trim();
+					
+					keyVal.Add(stringData);
+					
+				}
+				
+			}
+			
+			else if(Data.Contains("</integer>"))
+			
+			{
+				
+				if(Data.Contains("</dict>"))
+				
+				{
+					
+					int index = Data.IndexOf("</");
+					
+					string tempData = Data;
+					
+					if(index >0)
+					
+					{
+						
+						tempData = tempData.Substring(0,index);
+						
+						tempData = tempData.Trim();
+						
+						keyVal.Add(tempData);
+						
+					}
+					
+				}
+				
+				else
+				
+				{
+					
+					stringData = Data.Replace("</integer>", string.Empty);
+					
+					stringData = stringData.Trim();
+					
+					keyVal.Add(stringData);
+					
+				}
+				
+			}
+			
+		}
+		
+		// Duplicate keys make Add throw, as do fewer values than keys.
+		for (int i = 0; i < keyName.Count; i++)
+		
+		{
+			
+			arrayDictionary.Add(keyName[i],keyVal[i]);
+			
+		}
+		
+		return arrayDictionary;
+		
+	}
+
+	// Func: On image click, open link according to the image url
+	public void ImageClicked()
+	{
+		Debug.Log ("Image Clicked");
+
+		// Follows the last ChangeIcon decision so the link matches the icon shown.
+		if(!same)
+		{
+			Application.OpenURL(PlayerPrefs.GetString("Game"+currentIcon+"Url"));
+		}
+		else
+		{
+			Application.OpenURL(PlayerPrefs.GetString("Game7Url"));
+		}
+
+	}
+
+	
+	
+	/// <summary>
+	/// Each call creates a new texture and sprite. The 1×1 texture is resized to the image's size.
+	/// </summary>
+	IEnumerator downloadImg(string url) {
+		Texture2D texture = new Texture2D(1,1);
+		WWW 	   www	  = new WWW(url);
+		yield return www;
+		
+		www.LoadImageIntoTexture(texture);
+		
+		Sprite image = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
+		
+		render.overrideSprite = image;
+	}
+}

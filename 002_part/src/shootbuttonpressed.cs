@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class shootbuttonpressed : MonoBehaviour
+{
+	public UnityEngine.GameObject shooter;
+
+	public void Start()
+	{
+	}
+
+	public void Update()
+	{
+	}
+
+	public void Shoot()
+	{
+		// Only logs; public, so a UI button event can call it.
+		UnityEngine.Debug.Log("shootig");
+	}
+}

@@ -15,14 +15,14 @@ public class IncentiveRate : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Marks the game as rated so CheckRating stops showing the prompt, and adds 1000 to
-	/// "coincollected" on each tap.
+	/// Marks the game as rated so CheckRating stops showing the prompt, and adds 1000 to the
+	/// "coins" balance on each tap.
 	/// </summary>
 	public void Clicked(){
 		Application.OpenURL("market://details?id=com.example.othergame");
 		PlayerPrefs.SetInt("AlreadyRated",1);
 		PlayerPrefs.Save ();
-		PlayerPrefs.SetInt ("coincollected", PlayerPrefs.GetInt("coincollected") + 1000);
+		PlayerPrefs.SetInt ("coins", PlayerPrefs.GetInt("coins") + 1000);
 		PlayerPrefs.Save ();
 		this.gameObject.SetActive(false);
 	}

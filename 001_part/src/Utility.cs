@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Utility {
+
+	// The current touch, in screen pixels.
+	public static Vector3 touchPosition() {
+		return Input.mousePosition;
+	}
+}

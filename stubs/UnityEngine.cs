@@ -93,7 +93,7 @@ namespace UnityEngine
 			GameObject copy = new GameObject(name) { tag = tag, active = active };
 			copy.transform.parent = parent;
 			copy.transform.localPosition = transform.localPosition;
-			copy.transform.rotation = transform.rotation;
+			copy.transform.localRotation = transform.localRotation;
 			foreach (Component c in components.Skip(1)) copy.components.Add(c.CloneFor(copy));
 			foreach (Transform child in transform.children.ToList()) child.gameObject.Clone(copy.transform);
 			return copy;
@@ -120,21 +120,25 @@ namespace UnityEngine
 		}
 	}
 
-	// Positions are kept relative to the parent; rotations in world space only.
-	public class Transform : Component
+	public class Transform : Component, IEnumerable
 	{
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Quaternion rotation = new Quaternion(0, 0, 0, 1);
+		public Quaternion localRotation = new Quaternion(0, 0, 0, 1);
 
 		public Vector3 position
 		{
-			get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-			set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+			get { return parentTransform == null ? localPosition : parentTransform.position + parentTransform.rotation * localPosition; }
+			set { localPosition = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position); }
 		}
 
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
+		public Quaternion rotation
+		{
+			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
+			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
+		}
+
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Transform parent
@@ -142,15 +146,19 @@ namespace UnityEngine
 			get { return parentTransform; }
 			set
 			{
-				Vector3 world = position;
+				Vector3 worldPosition = position;
+				Quaternion worldRotation = rotation;
 				parentTransform?.children.Remove(this);
 				parentTransform = value;
 				value?.children.Add(this);
-				position = world;
+				position = worldPosition;
+				rotation = worldRotation;
 			}
 		}
 
 		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+
+		public IEnumerator GetEnumerator() { return children.GetEnumerator(); }
 	}
 
 	public class MonoBehaviour : Component

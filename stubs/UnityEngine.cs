@@ -312,11 +312,6 @@ namespace UnityEngine
 
 		static void Remove(Object obj)
 		{
-			if (obj is Component component)
-			{
-				component.gameObject.components.Remove(component);
-				return;
-			}
 			GameObject g = (GameObject)obj;
 			if (!g.alive) return;
 			foreach (MonoBehaviour b in Behaviours(g).ToList()) if (b.awoken && b.gameObject.activeInHierarchy) Call(b, "OnDisable");

@@ -195,20 +195,22 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void FreeSpinCountsDownFromEachLoad()
+	public void FreeSpinIsReadyFirstAndCountsDownFromTheStoredReset()
 	{
-		PlayerPrefs.SetInt("VideoWatched", 1);
 		Host.Start("MainMenu");
-		Assert.Equal(0, PlayerPrefs.GetInt("VideoWatched"));
-		Assert.EndsWith("next free spin in\n 03 : 59 : 59", Labels());
-		Assert.Equal("grey", Find<SpriteRenderer>("FreeSpin").sprite.name);
-		Assert.Null(Find("spin"));
-		Assert.Equal("02 : 39 : 44", Find<TimerInVIP>("FreeSpin").GetTimeStamp(new TimeSpan(1, 20, 15)));
-		Find<TimerInVIP>("FreeSpin").hoursBetweenCollection = 0;
-		Do("wait 0.02");
 		Assert.Equal("red", Find<SpriteRenderer>("FreeSpin").sprite.name);
 		Assert.NotNull(Find("spin"));
 		Assert.Null(Find("timerChild"));
+		PlayerPrefs.SetString("LastCollectionVIP", Ago(new TimeSpan(0, 1, 20, 15, 300)));
+		Host.Start("MainMenu");
+		Assert.EndsWith("next free spin in\n 02 : 39 : 44", Labels());
+		Assert.Equal("grey", Find<SpriteRenderer>("FreeSpin").sprite.name);
+		Assert.Null(Find("spin"));
+		PlayerPrefs.SetInt("VideoWatched", 1);
+		PlayerPrefs.SetInt("ResetTime", 1);
+		Do("wait 0.02");
+		Assert.Equal(0, PlayerPrefs.GetInt("VideoWatched"));
+		Assert.EndsWith("next free spin in\n 03 : 59 : 59", Labels());
 	}
 
 	[Fact]

@@ -38,9 +38,6 @@ public class TimerInVIP : MonoBehaviour
 
     public new virtual IEnumerator Start()
     {
-        // Forces Update to call ResetTime on the first frame, so every load restarts the countdown
-        // from now and clears VideoWatched.
-        PlayerPrefs.SetInt("ResetTime", 1);
         if (!PlayerPrefs.HasKey("LastCollectionVIP"))
             PlayerPrefs.SetString("LastCollectionVIP", "0");
         lastCollection = long.Parse(PlayerPrefs.GetString("LastCollectionVIP"));

@@ -171,7 +171,7 @@ public class MenuTests : Play
 	{
 		Host.Start("MainMenu");
 		Assert.Equal(8, PlayerPrefs.GetInt("EnergyRemainning"));
-		Assert.StartsWith("8|", Labels());
+		Assert.Equal("8", Labels().Split('|')[0]);
 		Assert.Equal("sprForEnergy", Find<Image>("Energy").overrideSprite.name);
 		Assert.Null(Find("child"));
 	}
@@ -182,7 +182,7 @@ public class MenuTests : Play
 		PlayerPrefs.SetInt("EnergyRemainning", 0);
 		PlayerPrefs.SetString("LastCollectionTime", Ago(new TimeSpan(0, 1, 20, 5, 300)));
 		Host.Start("MainMenu");
-		Assert.StartsWith("01 : 39 : 54|", Labels());
+		Assert.Equal("01 : 39 : 54", Labels().Split('|')[0]);
 		Assert.Equal("watchSpr", Find<Image>("Energy").overrideSprite.name);
 		Assert.NotNull(Find("child"));
 		PlayerPrefs.SetString("LastCollectionTime", Ago(TimeSpan.FromHours(3.1)));
@@ -190,7 +190,7 @@ public class MenuTests : Play
 		Assert.Equal(3, PlayerPrefs.GetInt("EnergyRemainning"));
 		PlayerPrefs.SetInt("RemoveAds", 1);
 		Host.Start("MainMenu");
-		Assert.StartsWith("Unlimited|", Labels());
+		Assert.Equal("Unlimited", Labels().Split('|')[0]);
 		Assert.Equal(53, PlayerPrefs.GetInt("EnergyRemainning"));
 	}
 

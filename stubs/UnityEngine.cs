@@ -312,8 +312,7 @@ namespace UnityEngine
 
 		static void Remove(Object obj)
 		{
-			GameObject g = (GameObject)obj;
-			if (!g.alive) return;
+			if (!(obj is GameObject g) || !g.alive) return;
 			foreach (MonoBehaviour b in Behaviours(g).ToList()) if (b.awoken && b.gameObject.activeInHierarchy) Call(b, "OnDisable");
 			foreach (GameObject o in Tree(g).ToList())
 			{

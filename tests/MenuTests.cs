@@ -49,6 +49,7 @@ public class MenuTests : Play
 		MoreGamesForEnd.number = 0;
 		Host.Start("FailedLevel");
 		Do("wait 0.1");
+		Assert.Null(Find<Image>("MoreGames1").overrideSprite);
 		Assert.Equal(Store + "game", PlayerPrefs.GetString("Game5Url"));
 		Host.Start("FailedLevel");
 		Do("wait 0.1", "MoreGames1 ImageClicked", "MoreGames2 ImageClicked");
@@ -104,7 +105,7 @@ public class MenuTests : Play
 		Host.Start("MainMenu");
 		Do("wait 0.1", "Slot1 ImageClicked");
 		Assert.Equal(300, Find<Image>("Slot1").overrideSprite.texture.width);
-		Assert.Equal(1, Find<Image>("Slot0").overrideSprite.texture.width);
+		Assert.Null(Find<Image>("Slot0").overrideSprite);
 		Assert.Contains("OpenURL " + Store + "promo2", log.ToString());
 	}
 
@@ -137,6 +138,7 @@ public class MenuTests : Play
 	{
 		Host.Start("MainMenu");
 		Do("wait 0.1");
+		Assert.Null(Find<Image>("MoreGamesIcon").overrideSprite);
 		Assert.Equal("YES", PlayerPrefs.GetString("CanshowCustomPopup"));
 		Host.Start("MainMenu");
 		string[] links = { "promo1", "promo2", "promo3", "promo4", "promo7", "promo6" };

@@ -175,6 +175,9 @@ public class GenericMoreGames : MonoBehaviour {
         Texture2D texture = new Texture2D(1, 1);
         WWW www = new WWW(url);
         yield return www;
+        // A failed download keeps the image shown.
+        if (!string.IsNullOrEmpty(www.error))
+            yield break;
         www.LoadImageIntoTexture(texture);
         // The sprite covers the whole texture and has a centred pivot.
         Sprite image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(.5f, .5f));

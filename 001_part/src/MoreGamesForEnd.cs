@@ -278,6 +278,10 @@ public class MoreGamesForEnd : MonoBehaviour
 		WWW 	   www	  = new WWW(url);
 		yield return www;
 		
+		// A failed download keeps the icon shown.
+		if(!string.IsNullOrEmpty(www.error))
+			yield break;
+		
 		www.LoadImageIntoTexture(texture);
 		
 		Sprite image = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));

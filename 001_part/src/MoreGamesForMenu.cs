@@ -290,17 +290,31 @@ public class MoreGamesForMenu : MonoBehaviour
 	
 	
 	/// <summary>
-	/// Each call creates a new texture and sprite. The 1×1 texture is resized to the image's size.
+	/// Each call creates a new texture and sprite and releases the ones shown before. The 1×1
+	/// texture is resized to the image's size.
 	/// </summary>
 	IEnumerator downloadImg(string url) {
 		Texture2D texture = new Texture2D(1,1);
 		WWW 	   www	  = new WWW(url);
 		yield return www;
 		
+		// A failed download keeps the icon shown.
+		if(!string.IsNullOrEmpty(www.error))
+		{
+			Destroy(texture);
+			yield break;
+		}
+		
 		www.LoadImageIntoTexture(texture);
 		
 		Sprite image = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 		
+		// The icon shown before is released, since a new one comes every 15 s.
+		if(render.overrideSprite != null)
+		{
+			Destroy(render.overrideSprite.texture);
+			Destroy(render.overrideSprite);
+		}
 		render.overrideSprite = image;
 	}
 }

@@ -6,21 +6,21 @@ using UnityEngine.UI;
 [Serializable]
 public class TimerForEnergy : MonoBehaviour
 {
-	public UnityEngine.GUIStyle bubbleStyle;
+	public GUIStyle bubbleStyle;
 	private string txt;
-	private UnityEngine.Vector3 rectPosition;
+	private Vector3 rectPosition;
 	public int fontSize;
-	public UnityEngine.Sprite watchSpr;
-	public UnityEngine.Sprite sprForEnergy;
-	private UnityEngine.UI.Image render;
+	public Sprite watchSpr;
+	public Sprite sprForEnergy;
+	private Image render;
 	public int hoursBetweenCollection;
-	public UnityEngine.GameObject child;
+	public GameObject child;
 	private int menuNumber;
 	private float pageOffset;
 	private float pageNumber;
-	public UnityEngine.GameObject posi;
-	public UnityEngine.GameObject unlimited;
-	public UnityEngine.Camera cam;
+	public GameObject posi;
+	public GameObject unlimited;
+	public Camera cam;
 	private long lastCollection;
 	private DateTime lastCollectionDT;
 
@@ -31,7 +31,7 @@ public class TimerForEnergy : MonoBehaviour
 		{
 			this.GiveEnergy(8);
 		}
-		this.render = this.GetComponent<UnityEngine.UI.Image>();
+		this.render = this.GetComponent<Image>();
 		if (!PlayerPrefs.HasKey("LastCollectionTime"))
 		{
 			PlayerPrefs.SetString("LastCollectionTime", "0");
@@ -39,11 +39,9 @@ public class TimerForEnergy : MonoBehaviour
 		this.lastCollection = long.Parse(PlayerPrefs.GetString("LastCollectionTime"));
 		// A stored 0 becomes the default DateTime, so elapsed time is far past any refill period
 		// and an empty counter refills on its first check.
-		if ((int)this.lastCollection == 0)
+		if (this.lastCollection == 0)
 		{
-			System.DateTime a;
-			a = new System.DateTime();
-			System.DateTime collectTime = a;
+			DateTime collectTime = new DateTime();
 			this.lastCollection = collectTime.ToBinary();
 			PlayerPrefs.SetString("LastCollectionTime", this.lastCollection.ToString());
 			PlayerPrefs.Save();
@@ -55,7 +53,7 @@ public class TimerForEnergy : MonoBehaviour
 	public void ResetTime()
 	{
 		// Local time, matching the DateTime.Now subtraction in OnGUI.
-		this.lastCollectionDT = System.DateTime.Now;
+		this.lastCollectionDT = DateTime.Now;
 		this.lastCollection = this.lastCollectionDT.ToBinary();
 		PlayerPrefs.SetString("LastCollectionTime", this.lastCollection.ToString());
 		PlayerPrefs.Save();
@@ -69,23 +67,23 @@ public class TimerForEnergy : MonoBehaviour
 			this.GiveEnergy(50);
 			this.rectPosition = this.cam.WorldToScreenPoint(this.unlimited.transform.localPosition);
 			this.txt = "Unlimited";
-			this.bubbleStyle.fontSize = UnityEngine.Mathf.FloorToInt(ClickJS.getMWidth(this.fontSize - 10));
+			this.bubbleStyle.fontSize = Mathf.FloorToInt(ClickJS.getMWidth(this.fontSize - 10));
 			// GUI y runs down from the top, while screen points run up from the bottom, so y is
 			// flipped.
-			UnityEngine.GUI.Label(new UnityEngine.Rect(this.rectPosition.x, UnityEngine.Screen.height - this.rectPosition.y, 0f, 0f), this.txt, this.bubbleStyle);
+			GUI.Label(new Rect(this.rectPosition.x, Screen.height - this.rectPosition.y, 0f, 0f), this.txt, this.bubbleStyle);
 		}
 		else
 		{
 			if (PlayerPrefs.GetInt("EnergyRemainning") == 0)
 			{
-				System.TimeSpan difference = System.DateTime.Now - this.lastCollectionDT;
+				TimeSpan difference = DateTime.Now - this.lastCollectionDT;
 				// While empty, show the countdown until hoursBetweenCollection hours have passed,
 				// then add 3 energy.
 				if (difference.TotalHours < this.hoursBetweenCollection)
 				{
-					UnityEngine.Debug.Log("Show Time");
+					Debug.Log("Show Time");
 					this.rectPosition = this.cam.WorldToScreenPoint(this.child.transform.localPosition);
-					this.txt = string.Empty + this.GetTimeStamp(difference);
+					this.txt = this.GetTimeStamp(difference);
 				}
 				else
 				{
@@ -98,10 +96,10 @@ public class TimerForEnergy : MonoBehaviour
 				// start when energy reaches zero.
 				this.ResetTime();
 				this.rectPosition = this.cam.WorldToScreenPoint(this.posi.transform.localPosition);
-				this.txt = string.Empty + PlayerPrefs.GetInt("EnergyRemainning");
+				this.txt = PlayerPrefs.GetInt("EnergyRemainning").ToString();
 			}
-			this.bubbleStyle.fontSize = UnityEngine.Mathf.FloorToInt(ClickJS.getMWidth(this.fontSize));
-			UnityEngine.GUI.Label(new UnityEngine.Rect(this.rectPosition.x, UnityEngine.Screen.height - this.rectPosition.y, 0f, 0f), this.txt, this.bubbleStyle);
+			this.bubbleStyle.fontSize = Mathf.FloorToInt(ClickJS.getMWidth(this.fontSize));
+			GUI.Label(new Rect(this.rectPosition.x, Screen.height - this.rectPosition.y, 0f, 0f), this.txt, this.bubbleStyle);
 		}
 	}
 
@@ -126,7 +124,7 @@ public class TimerForEnergy : MonoBehaviour
 		PlayerPrefs.Save();
 	}
 
-	public string GetTimeStamp(System.TimeSpan timeDeduction)
+	public string GetTimeStamp(TimeSpan timeDeduction)
 	{
 		// With hoursBetweenCollection 3 and 1:20:05 elapsed this gives "01 : 39 : 54"; hours
 		// always get a leading "0".

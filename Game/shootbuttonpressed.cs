@@ -4,7 +4,7 @@ using UnityEngine;
 [Serializable]
 public class shootbuttonpressed : MonoBehaviour
 {
-	public UnityEngine.GameObject shooter;
+	public GameObject shooter;
 
 	public void Start()
 	{
@@ -17,6 +17,6 @@ public class shootbuttonpressed : MonoBehaviour
 	public void Shoot()
 	{
 		// Only logs; public, so a UI button event can call it.
-		UnityEngine.Debug.Log("shootig");
+		Debug.Log("shootig");
 	}
 }

@@ -36,7 +36,7 @@ public class TimerInVIP : MonoBehaviour
 
     private DateTime lastCollectionDT;
 
-    public new virtual IEnumerator Start()
+    public virtual IEnumerator Start()
     {
         if (!PlayerPrefs.HasKey("LastCollectionVIP"))
             PlayerPrefs.SetString("LastCollectionVIP", "0");
@@ -45,8 +45,7 @@ public class TimerInVIP : MonoBehaviour
         // spin counts as ready.
         if (lastCollection == 0)
         {
-            DateTime defaultTime = new DateTime();
-            DateTime collectTime = defaultTime;
+            DateTime collectTime = new DateTime();
             lastCollection = collectTime.ToBinary();
             PlayerPrefs.SetString("LastCollectionVIP", lastCollection.ToString());
         }
@@ -112,8 +111,8 @@ public class TimerInVIP : MonoBehaviour
     {
         int second = 59 - timeDeduction.Seconds;
         int minute = 59 - timeDeduction.Minutes;
-        int mihour = (int)(hoursBetweenCollection - 1 - timeDeduction.Hours);
-        string result = "0" + mihour;
+        int hour = (int)(hoursBetweenCollection - 1 - timeDeduction.Hours);
+        string result = "0" + hour;
         if (minute < 10)
             result = result + " : 0" + minute;
         else

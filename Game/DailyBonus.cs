@@ -15,7 +15,7 @@ public class DailyBonus : MonoBehaviour
 
     public GameObject dailyBonus;
 
-    public new virtual IEnumerator Start()
+    public virtual IEnumerator Start()
     {
         if (PlayerPrefs.GetInt("EnergySold") == 0)
         {

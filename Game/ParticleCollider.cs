@@ -12,7 +12,7 @@ public class ParticleCollider : MonoBehaviour
         force = 500;
     }
 
-    public virtual new void OnParticleCollision(GameObject other)
+    public virtual void OnParticleCollision(GameObject other)
     {
     }
 
